@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Tutorial : MonoBehaviour
+{
+	private void ShowTutorial()
+	{
+		// "TSH" is 0 until the first showing, so the tutorial appears only once per install.
+		if (PlayerPrefs.GetInt("TSH", 0) == 0)
+		{
+			PlayerPrefs.SetInt("TSH", 1);
+			UIManager.Instance.ShowPanel("Tutorial/TutorialPage", "AnchorCenter");
+		}
+	}
+}
