@@ -96,8 +96,9 @@ public class OvenManager : MonoBehaviour
         mStartBakingTime = OvenDataHelper.GetStartBakingTime();
         mBakingLength = OvenDataHelper.GetBakingLength();
 
-        // A bake that ended while the game was closed still consumes the selected materials.
-        if (IsBakingTimeOver)
+        // A bake that ended while the game was closed, its length still saved, consumes the
+        // selected materials; with no bake they are kept for the next one.
+        if (mBakingLength > 0 && IsBakingTimeOver)
         {
             GameManager.Instance.SendMessage(GameEvent.MATERIAL_CLEAR);
         }
