@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class Tutorial : MonoBehaviour
 {
+	void Start() { ShowTutorial(); }
 	private void ShowTutorial()
 	{
 		// "TSH" is 0 until the first showing, so the tutorial appears only once per install.
