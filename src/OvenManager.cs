@@ -223,6 +223,11 @@ public class OvenManager : MonoBehaviour
         else
         {
             mIsBaking = false;
+            // A bake that ended unseen, its length still set, uses up its materials here.
+            if (mBakingLength > 0)
+            {
+                GameManager.Instance.SendMessage(GameEvent.MATERIAL_CLEAR);
+            }
             // Zeroed so a finished bake is not seen as running after the next load.
             BakingLength = 0;
             GameManager.Instance.SendMessage(GameEvent.OVEN_LIGHT_OFF);
