@@ -52,6 +52,7 @@ public static class Scenes
         tween.from = 1;
         tween.to = 0;
         tween.duration = 0.5f;
+        tween.style = UITweener.Style.PingPong;
         tween.enabled = false;
         go.SetActive(true);
     }

@@ -1,8 +1,11 @@
-// Stand-in for NGUI's UITweener: runs a tween once from factor 0 to 1 over duration seconds.
+// Stand-in for NGUI's UITweener: runs a tween once from factor 0 to 1 over duration seconds, or back and forth (PingPong).
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
+    public enum Style { Once, PingPong }
+
+    public Style style = Style.Once;
     public float duration = 1f;
     public GameObject eventReceiver;
     public string callWhenFinished;
@@ -16,6 +19,13 @@ public abstract class UITweener : MonoBehaviour
 
     void Update()
     {
+        if (style == Style.PingPong)
+        {
+            // 0 to 1, then back to 0, for as long as it is enabled.
+            mFactor = (mFactor + Time.deltaTime / duration) % 2f;
+            Sample(mFactor > 1f ? 2f - mFactor : mFactor, false);
+            return;
+        }
         mFactor = duration > 0f ? Mathf.Min(mFactor + Time.deltaTime / duration, 1f) : 1f;
         Sample(mFactor, mFactor >= 1f);
         if (mFactor >= 1f)
