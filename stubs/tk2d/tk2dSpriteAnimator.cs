@@ -5,8 +5,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 {
     private bool mIsPlaying;
 
-    public bool IsPlaying { get { return mIsPlaying; } }
-
     public void Play()
     {
         mIsPlaying = true;
