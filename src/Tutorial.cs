@@ -2,7 +2,11 @@ using UnityEngine;
 
 public class Tutorial : MonoBehaviour
 {
-	void Start() { ShowTutorial(); }
+	void Start()
+	{
+		ShowTutorial();
+	}
+
 	private void ShowTutorial()
 	{
 		// "TSH" is 0 until the first showing, so the tutorial appears only once per install.
