@@ -31,12 +31,12 @@ public class ShowcaseShelf : MonoBehaviour
 		ShowcaseSlot slot = Slots[slotId];
 		if (data != null)
 		{
+			slot.gameObject.SetActive(true);
 			slot.SetData(data);
 		}
 		else
 		{
-			// An empty slot is deactivated, not cleared, and a later SetData with data does not
-			// reactivate this object.
+			// An empty slot is deactivated, not cleared; a later SetData with data reactivates it.
 			slot.gameObject.SetActive(false);
 		}
 	}

@@ -70,6 +70,9 @@ public class ScreenTests
             if (r > 0) Assert.Equal(r == 1 ? "dish01" : "dish02", slot.Dish.spriteName);
             Assert.Equal(r == 3, slot.RareParticle.isPlaying);
         }
+        // A page set again with desserts brings its empty slots back.
+        slots[17].transform.parent.parent.GetComponent<ShowcaseItemCell>().SetData(Enumerable.Range(0, 9).Select(Data).ToList(), 9);
+        Assert.True(slots[17].gameObject.activeSelf);
 
         UI.HidePanel("ShowcasePage");
         Assert.False(UI.IsPanelOpen("ShowcasePageTop"));
