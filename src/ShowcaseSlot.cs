@@ -47,8 +47,7 @@ public class ShowcaseSlot : MonoBehaviour
 	{
 		int bestRarity = GameManager.Instance.PlayerManager.GetBestRarity(mData.Id);
 		
-		// Same rarity rule as the info page, but the particle is only played, never stopped or
-		// deactivated for lower rarity.
+		// Same rarity rule as the info page; the particle plays at rarity 3 and is stopped below.
 		if (bestRarity == 3)
 		{
 			RareParticle.Play();
@@ -57,16 +56,19 @@ public class ShowcaseSlot : MonoBehaviour
 		}
 		else if (bestRarity == 2)
 		{
+			RareParticle.Stop();
 			Dish.renderer.enabled = true;
 			Dish.SetSprite("dish02");
 		}
 		else if (bestRarity == 1)
 		{
+			RareParticle.Stop();
 			Dish.renderer.enabled = true;
 			Dish.SetSprite("dish01");
 		}
 		else
 		{
+			RareParticle.Stop();
 			Dish.renderer.enabled = false;
 		}
 	}
