@@ -269,7 +269,7 @@ public class OvenManager : MonoBehaviour
 
         mBakingDesserts.Clear();
 
-        mStartBakingTime = 0;
+        StartBakingTime = 0;
 
         PlatformPlugins.CancelAllNotification();
     }

@@ -187,6 +187,11 @@ public class BakingTests
         Restart();
         Assert.Equal(before, Look());
         Assert.Equal(3, O.BakingDesserts.Values.Select(St).Distinct().Count());
+        // A cleared oven stays idle after a restart.
+        Send(GameEvent.OVEN_CLEAR);
+        Restart();
+        Assert.Empty(O.BakingDesserts);
+        Assert.False(Ov.OvenParticle.isPlaying);
     }
 
     [Fact]
