@@ -112,8 +112,8 @@ public class BakingDessert : MonoBehaviour
     /// </summary>
     public static Vector3 GetPositionBySlot(int slot)
     {
-        var x = -8.2f + (slot % 5) * DISTANCE_X;
-        var y = DISTANCE_Y - (slot / 5) * DISTANCE_Y;
+        var x = -8.2f + (slot % OvenManager.SLOT_PER_ROW) * DISTANCE_X;
+        var y = DISTANCE_Y - (slot / OvenManager.SLOT_PER_ROW) * DISTANCE_Y;
         return new Vector3(x, y, slot * -0.01f);
     }
 

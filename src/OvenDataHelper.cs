@@ -55,8 +55,8 @@ public class OvenDataHelper
 
     public static void RemoveAllBakingData()
     {
-        // Twenty matches OvenManager.MAX_SLOT; slots above that are neither removed nor loaded.
-        for (int i = 0; i < 20; i++)
+        // Slots from OvenManager.MAX_SLOT up are neither removed nor loaded.
+        for (int i = 0; i < OvenManager.MAX_SLOT; i++)
         {
             RemoveBakingData(i);
         }
@@ -66,7 +66,7 @@ public class OvenDataHelper
     {
         List<BakingData> desserts = new List<BakingData>();
 
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < OvenManager.MAX_SLOT; i++)
         {
             // A slot counts as present only when its DID key exists.
             if (PlayerPrefs.HasKey("DID" + i))

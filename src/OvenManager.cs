@@ -134,7 +134,7 @@ public class OvenManager : MonoBehaviour
             GameManager.Instance.SendMessage(GameEvent.MATERIAL_CLEAR);
         }
 
-        UIManager.Instance.HidePanel("MaterialPage");
+        UIManager.Instance.HidePanel(UIPanelName.MATERIAL_PAGE);
         Clear(null);
 
         // The argument is minutes; 5 gives 300 seconds.
@@ -170,7 +170,7 @@ public class OvenManager : MonoBehaviour
 
         ShowBakingDesserts(null);
 
-        PlatformPlugins.SendFlurryEvent("BakingLength", ((int)data).ToString());
+        PlatformPlugins.SendFlurryEvent(FlurryEventKey.BAKING_LENGTH, ((int)data).ToString());
     }
 
     void Refill(object data)

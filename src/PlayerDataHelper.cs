@@ -192,7 +192,7 @@ public class PlayerDataHelper
         // The unlock event is sent only on the first sale of that dessert.
         if (count == 0)
         {
-            PlatformPlugins.SendFlurryEvent("UnlockedDessert", dessertId.ToString());
+            PlatformPlugins.SendFlurryEvent(FlurryEventKey.UNLOCKED_DESSERT, dessertId.ToString());
         }
 
         count++;

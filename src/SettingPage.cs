@@ -108,6 +108,6 @@ public class SettingPage : UIBasePanel
 
 	private void OnHelpClicked()
 	{
-		UIManager.Instance.ShowPanel ("Tutorial/TutorialPage", "AnchorCenter");
+		UIManager.Instance.ShowPanel (UIPanelName.TUTORIAL_PAGE, "AnchorCenter");
 	}
 }

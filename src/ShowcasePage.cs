@@ -36,7 +36,7 @@ public class ShowcasePage : UIBasePanel {
 
 		AudioPlayer.Instance.PlayMusic ("showcase", true);
 		
-		TopPart = (ShowcasePageTop)UIManager.Instance.ShowPanel("ShowcasePageTop", "AnchorTopRight");
+		TopPart = (ShowcasePageTop)UIManager.Instance.ShowPanel(UIPanelName.SHOWCASE_PAGE_TOP, "AnchorTopRight");
 		
 		// Turn off prefab item.
 		if (PrefabItem != null)

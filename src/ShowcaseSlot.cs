@@ -14,7 +14,7 @@ public class ShowcaseSlot : MonoBehaviour
 		if (!mIsHide)
 		{
 			AudioPlayer.Instance.PlayAudio ("button1");
-			UIManager.Instance.ShowPanel("ShowcaseInfoPage", "AnchorCenter", mData);
+			UIManager.Instance.ShowPanel(UIPanelName.SHOWCASE_INFO_PAGE, "AnchorCenter", mData);
 		}
 	}
 

@@ -13,7 +13,7 @@ public class Tutorial : MonoBehaviour
 		if (PlayerPrefs.GetInt("TSH", 0) == 0)
 		{
 			PlayerPrefs.SetInt("TSH", 1);
-			UIManager.Instance.ShowPanel("Tutorial/TutorialPage", "AnchorCenter");
+			UIManager.Instance.ShowPanel(UIPanelName.TUTORIAL_PAGE, "AnchorCenter");
 		}
 	}
 }
