@@ -29,15 +29,15 @@ public class BakingStateMachine : MonoBehaviour {
 		}
 
 		// At most one step per call. Returns true only on the call that changed state.
-		bool isAnimationOver = mCurrentState.IsStateOver(bakingDessert);
+		bool isStateOver = mCurrentState.IsStateOver(bakingDessert);
 
-		if(isAnimationOver) {
+		if(isStateOver) {
 			mCurrentState.OnExit(bakingDessert);
 			// This relies on burnt never reporting itself over.
 			mCurrentState = mCurrentState.NextState;
 			mCurrentState.OnEnter(bakingDessert);
 		}
 
-		return isAnimationOver;
+		return isStateOver;
 	}
 }

@@ -142,26 +142,26 @@ public class OvenManager : MonoBehaviour
         PlatformPlugins.StartNotification(BakingLength);
 
         // 決定順序
-        List<int> usedIndexes = new List<int>();
+        List<int> freeSlots = new List<int>();
         // Every slot index 0..19 is filled once, in random order, so each slot gets exactly one
         // dessert.
         for (int i = 0; i < MAX_SLOT; i++)
         {
-            usedIndexes.Add(i);
+            freeSlots.Add(i);
         }
 
         // 放甜點
         for (int i = 0; i < MAX_SLOT; i++)
         {
-            int fakeIndex = UnityEngine.Random.Range(0, usedIndexes.Count);
-            int realIndex = usedIndexes[fakeIndex];
-            usedIndexes.Remove(realIndex);
+            int freeSlotIndex = UnityEngine.Random.Range(0, freeSlots.Count);
+            int slot = freeSlots[freeSlotIndex];
+            freeSlots.Remove(slot);
 
-            // i is the creation order and realIndex the slot.
-            BakingDessert dessert = DessertFactory.CreateDessert(i, realIndex, mBakingLength);
+            // i is the creation order.
+            BakingDessert dessert = DessertFactory.CreateDessert(i, slot, mBakingLength);
             dessert.transform.parent = DessertsAnchor;
-            dessert.transform.localPosition = BakingDessert.GetPositionBySlot(realIndex);
-            mBakingDesserts.Add(realIndex, dessert);
+            dessert.transform.localPosition = BakingDessert.GetPositionBySlot(slot);
+            mBakingDesserts.Add(slot, dessert);
             OvenDataHelper.SaveBakingStatus(dessert.Data);
         }
 

@@ -239,10 +239,10 @@ public class PlayerDataHelper
         string possessingMaterials = "PMA";
         List<int> result = new List<int>();
 
-        char[] ownedEquip = PlayerPrefs.GetString(possessingMaterials).ToCharArray();
-        for (int i = 0; i < ownedEquip.Length; i++)
+        char[] ownedMaterialFlags = PlayerPrefs.GetString(possessingMaterials).ToCharArray();
+        for (int i = 0; i < ownedMaterialFlags.Length; i++)
         {
-            if (ownedEquip[i].Equals('1'))
+            if (ownedMaterialFlags[i].Equals('1'))
             {
                 result.Add(i);
             }
@@ -258,10 +258,10 @@ public class PlayerDataHelper
         string selectedMaterials = "SMA";
         List<int> result = new List<int>();
 
-        char[] selectedEquip = PlayerPrefs.GetString(selectedMaterials).ToCharArray();
-        for (int i = 0; i < selectedEquip.Length; i++)
+        char[] selectedMaterialFlags = PlayerPrefs.GetString(selectedMaterials).ToCharArray();
+        for (int i = 0; i < selectedMaterialFlags.Length; i++)
         {
-            if (selectedEquip[i].Equals('1'))
+            if (selectedMaterialFlags[i].Equals('1'))
             {
                 result.Add(i);
             }
@@ -274,8 +274,8 @@ public class PlayerDataHelper
     {
         InitPossessingMaterialValue();
 
-        string possessingEquipments = "PMA";
-        string itemsPossessingState = PlayerPrefs.GetString(possessingEquipments);
+        string possessingMaterials = "PMA";
+        string itemsPossessingState = PlayerPrefs.GetString(possessingMaterials);
 
         if (itemsPossessingState.Length <= materialId)
         {
@@ -285,15 +285,15 @@ public class PlayerDataHelper
         char[] array = itemsPossessingState.ToCharArray();
         array[materialId] = '1';
 
-        PlayerPrefs.SetString(possessingEquipments, new string(array));
+        PlayerPrefs.SetString(possessingMaterials, new string(array));
     }
 
     public static void UseMaterial(int materialId)
     {
         InitPossessingMaterialValue();
 
-        string possessingEquipments = "PMA";
-        string itemsPossessingState = PlayerPrefs.GetString(possessingEquipments);
+        string possessingMaterials = "PMA";
+        string itemsPossessingState = PlayerPrefs.GetString(possessingMaterials);
 
         if (itemsPossessingState.Length <= materialId)
         {
@@ -303,43 +303,43 @@ public class PlayerDataHelper
         char[] array = itemsPossessingState.ToCharArray();
         array[materialId] = '0';
 
-        PlayerPrefs.SetString(possessingEquipments, new string(array));
+        PlayerPrefs.SetString(possessingMaterials, new string(array));
     }
 
     public static void SelectMaterial(int materialId)
     {
         InitPossessingMaterialValue();
 
-        string possessingEquipments = "SMA";
-        string itemsPossessingState = PlayerPrefs.GetString(possessingEquipments);
+        string selectedMaterials = "SMA";
+        string itemsSelectedState = PlayerPrefs.GetString(selectedMaterials);
 
-        if (itemsPossessingState.Length <= materialId)
+        if (itemsSelectedState.Length <= materialId)
         {
             return;
         }
 
-        char[] array = itemsPossessingState.ToCharArray();
+        char[] array = itemsSelectedState.ToCharArray();
         array[materialId] = '1';
 
-        PlayerPrefs.SetString(possessingEquipments, new string(array));
+        PlayerPrefs.SetString(selectedMaterials, new string(array));
     }
 
     public static void CancelMaterial(int materialId)
     {
         InitPossessingMaterialValue();
 
-        string possessingEquipments = "SMA";
-        string itemsPossessingState = PlayerPrefs.GetString(possessingEquipments);
+        string selectedMaterials = "SMA";
+        string itemsSelectedState = PlayerPrefs.GetString(selectedMaterials);
 
-        if (itemsPossessingState.Length <= materialId)
+        if (itemsSelectedState.Length <= materialId)
         {
             return;
         }
 
-        char[] array = itemsPossessingState.ToCharArray();
+        char[] array = itemsSelectedState.ToCharArray();
         array[materialId] = '0';
 
-        PlayerPrefs.SetString(possessingEquipments, new string(array));
+        PlayerPrefs.SetString(selectedMaterials, new string(array));
     }
 
     public static void ClearMaterials()

@@ -36,8 +36,8 @@ public class Title : MonoBehaviour
         }
 
         // The localized entry names the logo texture, loaded from Resources/Textures.
-        string language = WelviraLocalization.Localize("TITLE_LOGO_IMAGE");
-        LogoImage.texture = Resources.Load("Textures/" + language) as Texture2D;
+        string logoImageName = WelviraLocalization.Localize("TITLE_LOGO_IMAGE");
+        LogoImage.texture = Resources.Load("Textures/" + logoImageName) as Texture2D;
         LogoImage.ForceBuild();
     }
 
