@@ -201,8 +201,7 @@ public class BakingDessert : MonoBehaviour
 		Vector3 targetPos = BakingPage.GetCakeStandCenterPos();
         // Target x is scaled by 0.83 to 1.2 so collected desserts spread out. For example, a
         // center x of 5 lands between 4.15 and 6.
-        float random = UnityEngine.Random.Range(0.83f, 1.2f);
-        targetPos.x *= random;
+        targetPos.x *= UnityEngine.Random.Range(0.83f, 1.2f);
         targetPos.z = FRONT_Z;
 		// The tween outlasts pick_anim by 0.1 s, so HarvestDone, which destroys the dessert, fires
 		// after the animation.

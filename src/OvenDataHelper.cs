@@ -78,7 +78,7 @@ public class OvenDataHelper
                 data.BakingTime = PlayerPrefs.GetInt("BLE" + i);
                 data.OvenBakingLength = PlayerPrefs.GetInt("OBL" + i);
                 data.Rarity = PlayerPrefs.GetInt("RAR" + i);
-                data.RefillBonus = PlayerPrefs.GetInt("RBO" + i) == 1 ? true : false;
+                data.RefillBonus = PlayerPrefs.GetInt("RBO" + i) == 1;
                 desserts.Add(data);
             }
         }

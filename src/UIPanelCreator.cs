@@ -12,7 +12,6 @@ public class UIPanelCreator
         string resPath = resFolder + panelName;
         GameObject panelObject = GameObject.Instantiate(Resources.Load(resPath)) as GameObject;
         panelObject.SetActive(false);
-        UIBasePanel rtn = panelObject.GetComponent<UIBasePanel>();
-        return rtn;
+        return panelObject.GetComponent<UIBasePanel>();
     }
 }
