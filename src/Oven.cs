@@ -4,12 +4,12 @@ using UnityEngine;
  * tray
  *      5x4
  */
+/// <summary>
+/// Lights the oven while baking and swaps equipment sprites when shown; the material particle
+/// runs only with materials selected.
+/// </summary>
 public class Oven : MonoBehaviour
 {
-    /// <summary>
-    /// Lights the oven while baking and swaps equipment sprites when shown; the material particle
-    /// runs only with materials selected.
-    /// </summary>
     public ParticleSystem OvenParticle;
     public ParticleSystem MaterialParticle;
 
