@@ -6,11 +6,11 @@ using UnityEngine;
 public class TestButton : MonoBehaviour
 {
     private System.Collections.Generic.List<EquipmentData> mEquipment;
-    private string mTemp = string.Empty;
+    private string mInputText = string.Empty;
 
     void OnGUI()
     {
-        mTemp = GUILayout.TextField(mTemp);
+        mInputText = GUILayout.TextField(mInputText);
         GUILayout.Label("level: " + GameManager.Instance.PlayerManager.Level);
         GUILayout.Label("exp: " + GameManager.Instance.PlayerManager.Exp);
         GUILayout.Label("money: " + GameManager.Instance.PlayerManager.Money);
@@ -37,7 +37,7 @@ public class TestButton : MonoBehaviour
         if (GUILayout.Button("equip"))
         {
             // Parses the text field, so a non-numeric entry throws before equipping.
-            GameManager.Instance.EquipmentManager.EquipItem(EquipmentType.BAKING_TRAY, int.Parse(mTemp));
+            GameManager.Instance.EquipmentManager.EquipItem(EquipmentType.BAKING_TRAY, int.Parse(mInputText));
         }
 
         if (GUILayout.Button("add exp"))
@@ -47,7 +47,7 @@ public class TestButton : MonoBehaviour
 
         if (GUILayout.Button("money"))
         {
-            GameManager.Instance.PlayerManager.Money = int.Parse(mTemp);
+            GameManager.Instance.PlayerManager.Money = int.Parse(mInputText);
         }
 
         if (GUILayout.Button("android back"))
